@@ -51,8 +51,12 @@ public class Driver
                     Tap(rest);
                     break;
                 case "drag":
-                    string[] names = Names(rest);
-                    Drag(names[0], names[1]);
+                    string[] names = rest.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+                    if (names.Length < 2)
+                    {
+                        throw new ArgumentException("drag takes an object and a target");
+                    }
+                    Drag(names[0], names[1].Trim());
                     break;
                 case "wait":
                     Wait(float.Parse(rest, CultureInfo.InvariantCulture));
@@ -73,19 +77,6 @@ public class Driver
         {
             Console.WriteLine("wait takes a number of seconds");
         }
-    }
-
-    /// <summary>
-    /// Splits "OBJECT TARGET", where a name may hold spaces and then stands in double quotes.
-    /// </summary>
-    static string[] Names(string text)
-    {
-        string[] names = text.StartsWith("\"") ? text.Trim('"').Split("\" ", 2) : text.Split(' ', 2);
-        if (names.Length < 2)
-        {
-            throw new ArgumentException("drag takes an object and a target");
-        }
-        return new[] { names[0].Trim('"'), names[1].Trim().Trim('"') };
     }
 
     /// <summary>

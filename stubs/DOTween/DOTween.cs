@@ -280,7 +280,7 @@ namespace DG.Tweening
         /// <summary>
         /// Moves about the start within the strength, vibrato times, and comes back to it.
         /// </summary>
-        public static Tween DOShakePosition(this Transform t, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
+        public static Tween DOShakePosition(this Transform t, float duration, Vector3 strength, int vibrato, float randomness, bool snapping, bool fadeOut)
         {
             return DOTween.Add(new Tween(t, duration, () =>
             {

@@ -56,7 +56,7 @@ namespace UnityEngine
     /// <summary>
     /// An orthographic camera looking down the z axis.
     /// </summary>
-    public class Camera : Behaviour
+    public class Camera : Component
     {
         public float aspect { get; set; } = (float)Screen.width / Screen.height;
 
@@ -94,7 +94,7 @@ namespace UnityEngine
     /// <summary>
     /// Plays nothing: each sound started, paused or resumed is written as a line.
     /// </summary>
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public AudioClip clip { get; set; }
 
@@ -151,9 +151,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
@@ -221,7 +219,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.UI
 {
-    public class Text : Behaviour
+    public class Text : Component
     {
         public string text { get; set; } = "";
     }

@@ -10,30 +10,19 @@ namespace UnityEngine
         public string name { get; set; }
 
         /// <summary>
-        /// Copies a game object with its components and children into the current scene.
+        /// Copies a game object and its components, not its children, into the current scene.
         /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            return Clone(original as GameObject, null) as T;
-        }
-
-        static GameObject Clone(GameObject original, Transform parent)
-        {
-            GameObject copy = new GameObject(parent == null ? original.name + "(Clone)" : original.name);
-            copy.transform.parent = parent;
-            copy.transform.localPosition = original.transform.localPosition;
-            copy.transform.localScale = original.transform.localScale;
-            copy.transform.localEulerAngles = original.transform.localEulerAngles;
-            copy.SetActive(original.activeSelf);
-            foreach (Component c in original.components)
+            GameObject source = original as GameObject;
+            GameObject copy = new GameObject(source.name + "(Clone)");
+            copy.transform.localPosition = source.transform.localPosition;
+            copy.transform.localScale = source.transform.localScale;
+            foreach (Component c in source.components)
             {
                 copy.Attach(c.Copy());
             }
-            for (int i = 0; i < original.transform.childCount; i++)
-            {
-                Clone(original.transform.GetChild(i).gameObject, copy.transform);
-            }
-            return copy;
+            return copy as T;
         }
 
         /// <summary>
@@ -189,19 +178,11 @@ namespace UnityEngine
         {
             Component c = (Component)MemberwiseClone();
             c.awoken = false;
-            if (c is MonoBehaviour b)
-            {
-                b.started = false;
-            }
             return c;
         }
     }
 
-    public class Behaviour : Component
-    {
-    }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool started;
 
@@ -226,11 +207,7 @@ namespace UnityEngine
         internal double resumeAt;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
