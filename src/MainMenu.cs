@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Main_Menue's five buttons, wired as the scene's button events would be. The main menu has no
-/// script of its own in src/.
+/// Main menu. Play opens the cake picker; the sound and music buttons invoke EventManager's events,
+/// which SoundManager listens to.
 /// </summary>
 public class MainMenu : MonoBehaviour
 {
