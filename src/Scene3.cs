@@ -291,7 +291,7 @@ public class Scene3 : MonoBehaviour
                                 SoundManager.instance.Play_StarParticle();
                                 obj.transform.DOLocalRotate(new Vector3(0, 0, 0), .2f).OnComplete(() =>
                                 {
-                                    Milk.GetComponent<DefaultInfo>().IsTouchAble = true;
+                                    Milk.GetComponent<DefaultInfo>().IsTouchAble = false;
                                         obj.transform.DOLocalMoveX(5.98f, 1f).SetEase(Ease.InBack);
                                     // The Next button appears only after the last pour's
                                     // rotate-back completes.
@@ -316,8 +316,10 @@ public class Scene3 : MonoBehaviour
         {
             GameObject obj = selectedItem;
             // The item goes back to its saved shelf position over 0.5 seconds.
+            obj.GetComponent<DefaultInfo>().IsTouchAble = false;
             obj.transform.DOLocalMove(obj.GetComponent<DefaultInfo>().DefaultPos, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
             {
+                obj.GetComponent<DefaultInfo>().IsTouchAble = true;
                 // The layer is restored only after the item has arrived, so it stays on top while
                 // flying back.
                 obj.GetComponent<SpriteRenderer>().sortingLayerName = obj.GetComponent<DefaultInfo>().DefaultLayer;
@@ -388,7 +390,7 @@ public class Scene3 : MonoBehaviour
             Touch_Moved();
         }
 
-        if (Input.GetTouch(0).phase == TouchPhase.Ended)
+        if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
         {
 
             position = Camera.main.ScreenToWorldPoint(new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y));

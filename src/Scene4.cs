@@ -462,8 +462,10 @@ public class Scene4 : MonoBehaviour
             var item = selectedItem;
             // The animation targets DefaultPos, which is local, so that value must stay the
             // localPosition recorded in Start.
+            item.GetComponent<DefaultInfo>().IsTouchAble = false;
             item.transform.DOLocalMove(item.GetComponent<DefaultInfo>().DefaultPos, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
             {
+                item.GetComponent<DefaultInfo>().IsTouchAble = true;
                 item.GetComponent<SpriteRenderer>().sortingLayerName = item.GetComponent<DefaultInfo>().DefaultLayer;
                 if (item == Egg1)
                 {
@@ -499,6 +501,14 @@ public class Scene4 : MonoBehaviour
                     Hand.transform.DOScale(1.1f, 0.2f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
                     Hand.transform.localPosition = new Vector3(-2.06f, -1.1f, 0f);
                 }
+                else if (item == Machine)
+                {
+                    Hand.transform.DOKill();
+                    Hand.SetActive(true);
+                    Hand.transform.localScale = new Vector3(1, 1, 1);
+                    Hand.transform.DOScale(1.1f, 0.2f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+                    Hand.transform.localPosition = new Vector3(-3.46f, 1.24f, 0f);
+                }
             });
             selectedItem = null;
         }
@@ -506,8 +516,8 @@ public class Scene4 : MonoBehaviour
     #endregion Touch Event Functions
 
     /// <summary>
-    /// Only the first touch is read. Each phase is checked on its own, and a frame whose phase is
-    /// Stationary or Canceled does nothing.
+    /// Only the first touch is read. Each phase is checked on its own; a Canceled touch ends like
+    /// a lifted one, and a Stationary frame does nothing.
     /// </summary>
     void Update()
     {
@@ -529,7 +539,7 @@ public class Scene4 : MonoBehaviour
             position = new Vector2(position.x, position.y + 0.6f);
             Touch_Moved();
         }
-        if (Input.GetTouch(0).phase == TouchPhase.Ended)
+        if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
         {
             position = Camera.main.ScreenToWorldPoint(new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y));
             Touch_Ended();

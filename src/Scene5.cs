@@ -301,8 +301,10 @@ public class Scene5 : MonoBehaviour
             GameObject movedObj = selectedItem;
 
             //now move that item to the default position
+            movedObj.GetComponent<DefaultInfo>().IsTouchAble = false;
             movedObj.transform.DOLocalMove(movedObj.GetComponent<DefaultInfo>().DefaultPos, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
             {
+                movedObj.GetComponent<DefaultInfo>().IsTouchAble = true;
                 // The sorting layer is restored only after the return move finishes, so the bowl
                 // stays drawn in its dragged order while it travels.
                 movedObj.GetComponent<SpriteRenderer>().sortingLayerName = movedObj.GetComponent<DefaultInfo>().DefaultLayer;
@@ -315,8 +317,8 @@ public class Scene5 : MonoBehaviour
                 Hand.transform.localPosition = new Vector3(-1.11f, 0.98f, 0);
             });
 
-            // Cleared at once rather than in the callback so a new touch cannot grab the bowl's
-            // reference while it is still returning.
+            // Cleared at once so later Moved frames do nothing; the bowl cannot be grabbed again
+            // until it is back, as IsTouchAble stays false while it returns.
             selectedItem = null;
         }
     }
@@ -348,7 +350,7 @@ public class Scene5 : MonoBehaviour
         }
 
         //get ending position
-        if (Input.GetTouch(0).phase == TouchPhase.Ended)
+        if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
         {
             // Touch_Ended does not read this position, since the bowl returns to DefaultPos rather
             // than to where the finger lifted.

@@ -268,8 +268,10 @@ public class Scene6 : MonoBehaviour
             // A released cake that hit no target slides back to its last saved return point and
             // drops to the Default layer again; children follow the parent's layer so the cake
             // sprite draws with its base.
+            item.GetComponent<DefaultInfo>().IsTouchAble = false;
             item.transform.DOLocalMove(item.GetComponent<DefaultInfo>().DefaultPos, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
             {
+                item.GetComponent<DefaultInfo>().IsTouchAble = true;
                 item.GetComponent<SpriteRenderer>().sortingLayerName = "Default";
                 for (int i = 0; i < item.transform.childCount; i++)
                 {
@@ -344,7 +346,7 @@ public class Scene6 : MonoBehaviour
             position = new Vector2(position.x, position.y + 0.6f);
             Touch_Moved();
         }
-        if (Input.GetTouch(0).phase == TouchPhase.Ended)
+        if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
         {
             position = Camera.main.ScreenToWorldPoint(new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y));
             Touch_Ended();
@@ -354,8 +356,8 @@ public class Scene6 : MonoBehaviour
     public void BtnNext_Click()
     {
         SoundManager.instance.Play_BtnClick();
-        // The next button reloads this same scene.
-        SceneManager.LoadScene("Scene6");
+        // The next button goes on to the next oven step.
+        SceneManager.LoadScene("Scene7");
     }
 
 

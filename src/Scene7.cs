@@ -247,8 +247,10 @@ public class Scene7 : MonoBehaviour {
         if (selectedItem != null)
         {
             GameObject item = selectedItem;
+            item.GetComponent<DefaultInfo>().IsTouchAble = false;
             item.transform.DOLocalMove(item.GetComponent<DefaultInfo>().DefaultPos, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
             {
+                item.GetComponent<DefaultInfo>().IsTouchAble = true;
                 item.GetComponent<SpriteRenderer>().sortingLayerName = "Default";
                 for (int i = 0; i < item.transform.childCount; i++)
                 {
@@ -324,7 +326,7 @@ public class Scene7 : MonoBehaviour {
             position = new Vector2(position.x, position.y + 0.6f);
             Touch_Moved();
         }
-        if (Input.GetTouch(0).phase == TouchPhase.Ended)
+        if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
         {
             position = Camera.main.ScreenToWorldPoint(new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y));
             Touch_Ended();
@@ -334,12 +336,12 @@ public class Scene7 : MonoBehaviour {
 
 
     /// <summary>
-    /// Goes back to Scene6, showing an interstitial ad first.
+    /// Goes on to Scene8, showing an interstitial ad first.
     /// </summary>
     public void BtnNext_Click()
     {
         SoundManager.instance.Play_BtnClick();
         BricksAdMob.instance.showInterstitialAd();
-        SceneManager.LoadScene("Scene6");
+        SceneManager.LoadScene("Scene8");
     }
 }

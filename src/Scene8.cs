@@ -272,8 +272,10 @@ public class Scene8 : MonoBehaviour
 		GameObject item = selectedItem;
 		// A released shape glides back to its DefaultPos over 0.4 seconds; the hint then points at
 		// the oven while raw and at the stand once baked.
+		item.GetComponent<DefaultInfo>().IsTouchAble = false;
 		item.transform.DOLocalMove(item.GetComponent<DefaultInfo>().DefaultPos, 0.4f).SetEase(Ease.Linear).OnComplete(delegate
 		{
+			item.GetComponent<DefaultInfo>().IsTouchAble = true;
 			item.GetComponent<SpriteRenderer>().sortingLayerName = "Default";
 			for (int i = 0; i < item.transform.childCount; i++)
 			{
@@ -297,8 +299,8 @@ public class Scene8 : MonoBehaviour
 				Hand.transform.localPosition = new Vector3(1.25f, 1.53f, 0f);
 			}
 		});
-		// Cleared right away, not in the callback, so a new touch cannot grab the shape while it
-		// is still returning.
+		// Cleared right away, ending the drag; IsTouchAble stays false until the shape is back,
+		// so a new touch cannot grab it while it is still returning.
 		selectedItem = null;
 	}
 
@@ -344,7 +346,7 @@ public class Scene8 : MonoBehaviour
 			position = new Vector2(position.x, position.y + 0.6f);
 			Touch_Moved();
 		}
-		if (Input.GetTouch(0).phase == TouchPhase.Ended)
+		if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
 		{
 			position = Camera.main.ScreenToWorldPoint(new Vector2(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y));
 			Touch_Ended();

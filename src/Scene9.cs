@@ -238,24 +238,19 @@ public class Scene9 : MonoBehaviour
         BricksAdMob.instance.ShowUnityAd();
         if (btn == "btnReplay")
         {
-            BricksAdMob.instance.ShowUnityAd();
             SceneManager.LoadScene("SelectionScene");
         }
         else if (btn == "btnMoreGame")
         {
 
-            SoundManager.instance.Play_BtnClick();
             Application.OpenURL("https://play.google.com/store/apps/developer?id=PrireVia");
         }
         else if (btn == "btnRateus")
         {
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.prirevia.hungry.kids.recipes.kids.cooking.cake.maker");
-            SoundManager.instance.Play_BtnClick();
         }
         else if (btn == "btnHome")
         {
-            SoundManager.instance.Play_BtnClick();
-            BricksAdMob.instance.ShowUnityAd();
             SceneManager.LoadScene("Main_Menue");
         }
     }

@@ -127,6 +127,10 @@ public class JobTests : Play
         Load(scene);
         Bake();
         Assert.Equal(next, Engine.SceneName);
+
+        Load(scene);
+        Game.Click("BtnNext_Click");
+        Assert.Equal(next, Engine.SceneName);
     }
 
     [Fact]
